@@ -1,0 +1,7 @@
+namespace RALDARA
+{
+    interface IColormapGenerator
+    {
+        float[] getRgbaMap();
+    };
+}

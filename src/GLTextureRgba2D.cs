@@ -30,6 +30,12 @@ namespace RALDARA
         loadTexture();
     }
 
+    // empty texture on the GFX-card, e.g. as fbo attachment
+    public GLTextureRgba2D(string _name, uint _width, uint _height, TextureUnit _textureUnit)
+      : this(_name, _width, _height, _textureUnit, false, false, true, null)
+    {
+    }
+
     private void initMembers()
     {
       mTarget = TextureTarget.Texture2D;

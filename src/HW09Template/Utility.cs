@@ -9,7 +9,7 @@ namespace RALDARA
     {
         public static string fileToStr(string filename)
         {
-            var sr = new StreamReader(filename);
+            var sr = new StreamReader(filename.Replace('\\', Path.DirectorySeparatorChar));
             String line;
             string res = "";
             try

@@ -32,6 +32,11 @@ namespace RALDARA
                 loadVao();
         }
 
+        public PrimitiveData(float[] _primitiveData, PrimitiveDataInfo _primitiveDataInfo)
+            : this(_primitiveData, _primitiveDataInfo, BufferUsageHint.StaticDraw, true)
+        {
+        }
+
         public PrimitiveData(GLVbo _vbo, PrimitiveDataInfo _primitiveDataInfo, bool _loadVao)
         {
             mPrimitiveDataInfo = _primitiveDataInfo;

@@ -36,6 +36,11 @@ namespace RALDARA
             mAttributeList = new List<AttributeInfo>();
         }
 
+        public void appendAttribute(String _name, int _length)
+        {
+            appendAttribute(_name, _length, 0);
+        }
+
         public void appendAttribute(String _name, int _length, int _offset)
         {
             mAttributeList.Add(new AttributeInfo(_name, _length, _offset));

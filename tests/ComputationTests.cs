@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using OpenTK.Graphics.OpenGL;
+using Xunit;
+
+namespace RALDARA.Tests
+{
+    public class ComputationTests
+    {
+        [Fact]
+        public void mipmapMaximumIsTheMaximumOfItsSource()
+        {
+            using (Window w = new Window())
+            {
+                //nicht quadratisch, keine Zweierpotenz, Maximum abseits der Mitte:
+                const int width = 37, height = 23;
+                Random rnd = new Random(5);
+                float[] data = Enumerable.Range(0, width * height * 4).Select(i => (float)rnd.NextDouble()).ToArray();
+                data[(20 * width + 35) * 4] = 7.5f;
+
+                w.View.MakeCurrent();
+                GLTextureRgba2D source = new GLTextureRgba2D("source", width, height, TextureUnit.Texture0, false, false, true, data);
+                MipmapGenerator generator = new MipmapGenerator(w.Form, source, w.get<GLProgram>("mMipmapGeneratorProg"));
+                generator.calcMipmaps();
+
+                float[] max = new float[4];
+                generator.getMaxTex().bind();
+                GL.GetTexImage(TextureTarget.Texture2D, generator.getMaxLevel(), PixelFormat.Rgba, PixelType.Float, max);
+                generator.getMaxTex().unbind();
+                Assert.Equal(7.5f, max[0]);
+                Assert.Equal(Enumerable.Range(0, width * height).Max(i => data[i * 4 + 1]), max[1], 4);
+            }
+        }
+
+        private static PcCvsDataset read(string _content)
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, _content);
+            try { return new PcCvsDataset(path); }
+            finally { File.Delete(path); }
+        }
+
+        [Fact]
+        public void datasetReadsTabSeparatedFileAndSkipsRowTitles()
+        {
+            PcCvsDataset ds = read("id\t\"x\"\t\"y\"\nr1\t2\t-4\nr2\t\"6\"\t4\n");
+            Assert.Equal(new[] { "x", "y" }, ds.getDimensionTitles());
+            Assert.Equal(new float[] { 2, -4, 6, 4 }, ds.create2dProjDataDomain(0, 1));
+            //Bereich um ein Sechzehntel erweitert:
+            Assert.Equal(6.25f, ds.getMaximum(0));
+            Assert.Equal(-4.5f, ds.getGlobalMinimum(new[] { 0, 1 }));
+            Assert.Throws<ArgumentException>(() => ds.create2dProjDataDomain(0, 2));
+        }
+
+        [Fact]
+        public void datasetRejectsMalformedFiles()
+        {
+            Assert.Throws<IOException>(() => read("no separator\n1\n"));
+            Assert.Throws<IOException>(() => read("id,x,y\nr1,1\n"));
+            Assert.Throws<IOException>(() => read("id,x\nr1,abc\n"));
+        }
+
+        [Fact]
+        public void rainbowRunsFromBlueToRed()
+        {
+            Assert.Throws<ArgumentException>(() => new ColormapHsv(1));
+            float[] map = new ColormapHsv(3).getRgbaMap();
+            Assert.Equal(new float[] { 0, 0, 1, 1, 0, 1, 0, 1, 1, 0, 0, 1 }, map);
+        }
+    }
+}

@@ -42,7 +42,7 @@ namespace RALDARA.Tests
         public string Output { get { return mOutput.ToString(); } }
 
         /// <summary>
-        /// lädt eine CSV-Datei über File > Load dataset, der Dateiname wird in den Dialog getippt
+        /// lädt eine CSV-Datei über File > Load dataset, den Dateinamen trägt es in den Dialog ein
         /// </summary>
         public void load(params string[] _lines)
         {

@@ -81,6 +81,7 @@ namespace RALDARA
       {
         GL.DeleteTextures(1, ref mHandle);
         mHandle = 0;
+        mIsLoaded = false;
       }
     }
 
@@ -188,6 +189,8 @@ namespace RALDARA
       // set new dimensions
       mWidth = _width;
       mHeight = _height;
+      // the stored data does not fit the new dimensions
+      mData = null;
 
       // force reloading
       reloadTexture();
@@ -203,7 +206,7 @@ namespace RALDARA
       bind();
       setNearest();
       setParameter();
-      GL.GenerateMipmap(GenerateMipmapTarget.Texture2D);
+      GL.GenerateMipmap((GenerateMipmapTarget)mTarget);
       unbind();
     }
 
@@ -327,7 +330,7 @@ namespace RALDARA
       bool _srgb, bool _generateTexture, float[] _data)
       : base(_name, _width, 0, _textureUnit, _generateMipmap, _srgb, _data)
     {
-      if(mWidth != _data.Length/4)
+      if(_data != null && mWidth != _data.Length/4)
         throw new Exception("GLTextureRgba1D: data/dimentions mismatch");
 
       // instance specific init

@@ -33,6 +33,59 @@ namespace RALDARA.Tests
             }
         }
 
+        [Fact]
+        public void texturesLoadAgainAfterDeleteAndKeepTheirSizeAndMipmaps()
+        {
+            using (Window w = new Window())
+            {
+                w.View.MakeCurrent();
+                int width;
+                //1D-Textur mit Mipmaps:
+                GLTextureRgba1D mipmapped = new GLTextureRgba1D("mipmapped", 4, TextureUnit.Texture1, true, false, true, new float[16]);
+                mipmapped.bind();
+                GL.GetTexLevelParameter(TextureTarget.Texture1D, 1, GetTextureParameter.TextureWidth, out width);
+                mipmapped.unbind();
+                Assert.Equal(2, width);
+
+                //1D-Textur ohne eigene Daten:
+                GLTextureRgba1D empty = new GLTextureRgba1D("empty", 4, TextureUnit.Texture1, false, false, true, null);
+                Assert.True(empty.getHandle() > 0);
+
+                //gelöscht und erneut geladen:
+                empty.deleteTexture();
+                empty.loadTexture();
+                Assert.True(empty.getHandle() > 0);
+
+                //vergrößert mit gespeicherten Daten:
+                GLTextureRgba2D stored = new GLTextureRgba2D("stored", 1, 1, TextureUnit.Texture0, false, false, true, new float[] { 7.5f, 7.5f, 7.5f, 7.5f });
+                stored.resize(2048, 2048);
+                stored.bind();
+                GL.GetTexLevelParameter(TextureTarget.Texture2D, 0, GetTextureParameter.TextureWidth, out width);
+                stored.unbind();
+                Assert.Equal(2048, width);
+                Assert.Equal(ErrorCode.NoError, GL.GetError());
+            }
+        }
+
+        [Fact]
+        public void primitiveDataOnASharedVboDrawsAndDeletesWithoutOwnVao()
+        {
+            using (Window w = new Window())
+            {
+                w.View.MakeCurrent();
+                PrimitiveDataInfo info = new PrimitiveDataInfo(BeginMode.Points);
+                info.appendAttribute("inPosition", 2);
+                PrimitiveData owner = new PrimitiveData(new float[] { 0, 0, 1, 1 }, info, BufferUsageHint.StaticDraw, false);
+                PrimitiveData shared = new PrimitiveData(owner.getVertexVbo(), info, true);
+                shared.activate();
+                shared.draw(BeginMode.Points);
+                shared.disable();
+                shared.delete(false);
+                owner.delete();
+                Assert.Equal(ErrorCode.NoError, GL.GetError());
+            }
+        }
+
         private static PcCvsDataset read(string _content)
         {
             string path = Path.GetTempFileName();

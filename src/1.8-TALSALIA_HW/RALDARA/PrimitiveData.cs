@@ -70,7 +70,8 @@ namespace RALDARA
                 mVertexVbo = null;
             }
             
-            mVao.delete();
+            if (mVao != null)
+                mVao.delete();
 
             mVao = null;
         }
@@ -97,7 +98,7 @@ namespace RALDARA
 
         public void draw(BeginMode _beginMode)
         {
-            draw(_beginMode,0,mPrimitiveData.Length / mPrimitiveDataInfo.getTotalOffset());
+            draw(_beginMode,0,mVertexVbo.getDataLength() / mPrimitiveDataInfo.getTotalOffset());
         }
 
 

@@ -35,6 +35,11 @@ namespace RALDARA.Tests
                 //Kreuzung in der Mitte zwischen erster und zweiter Achse, in der Linienfarbe
                 int[] c = Window.color(px, 0.25, 0.5);
                 Assert.True(c[0] > 200 && c[2] < 120);
+
+                //beim Neuzeichnen werden die alten Labels freigegeben:
+                Label[] old = w.get<System.Collections.Generic.List<Label>>("mLabelsUpper").ToArray();
+                w.draw();
+                Assert.All(old, l => Assert.True(l.IsDisposed));
             }
         }
 

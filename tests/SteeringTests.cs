@@ -87,5 +87,25 @@ namespace RALDARA.Tests
                 Assert.NotEqual(nearest.Cast<byte>(), w.pixels().Cast<byte>());
             }
         }
+
+        [Fact]
+        public void continuousParametersSetBeforeLoadingHoldForTheLoadedDataset()
+        {
+            using (Window w = new Window())
+            {
+                w.control<NumericUpDown>("nudSigmaWidth").Value = 4;
+                w.control<CheckBox>("cbBilinear").Checked = false;
+                w.control<NumericUpDown>("nudSamplingPrec").Value = 160;
+                w.control<RadioButton>("rbContinuous").Checked = true;
+                w.load(PlotTests.CROSSING);
+                byte[,,] before = w.pixels();
+
+                //dieselben Werte nach dem Laden erneut gesetzt:
+                w.control<CheckBox>("cbBilinear").Checked = true;
+                w.control<CheckBox>("cbBilinear").Checked = false;
+                w.draw();
+                Assert.Equal(before.Cast<byte>(), w.pixels().Cast<byte>());
+            }
+        }
     }
 }

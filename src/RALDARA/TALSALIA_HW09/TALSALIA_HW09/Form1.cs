@@ -170,19 +170,19 @@ namespace RALDARA
             //Parameter übernehmen:
             mDensityTextureResolution = (uint)e.getSigmaWidth();
             mDensityTexSampleCount = e.getSamplingPrec();
+            mUseBilinearSigma = e.getUseBilinear();
 
-            //texturen und buffer neu anlegen, falls Parallelenstrahlen geladen:
+            //Geometrie-Buffer für Pc-Plot-Shader anpassen:
+            if (mContinuousPcPlotGoemetryInvokeVbo != null) mContinuousPcPlotGoemetryInvokeVbo.delete();
+            mContinuousPcPlotGoemetryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
+
+            //texturen neu anlegen, falls Parallelenstrahlen geladen:
             if (mLastdimsel != null)
             {
                 //Density-Texturen erneut erstellen:
                 this.initDensityTextures(mLastdimsel.Length);
 
-                //Geometrie-Buffer für Pc-Plot-Shader anpassen:
-                if (mContinuousPcPlotGoemetryInvokeVbo != null) mContinuousPcPlotGoemetryInvokeVbo.delete();
-                mContinuousPcPlotGoemetryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
-
                 //Texturfilter der Dichte-Texturen aktuallisieren:
-                mUseBilinearSigma = e.getUseBilinear();
                 foreach (GLFbo2D fbo in mDensityTextureFbos)
                 {
                     if (mUseBilinearSigma) fbo.getColorAttachment().setLinearFiltering();
@@ -723,10 +723,12 @@ namespace RALDARA
                 foreach (Label lbl in mLabelsUpper)
                 {
                     this.Controls.Remove(lbl);
+                    lbl.Dispose();
                 }
                 foreach (Label lbl in mLabelsLower)
                 {
                     this.Controls.Remove(lbl);
+                    lbl.Dispose();
                 }
                 mLabelsUpper.Clear();
                 mLabelsLower.Clear();

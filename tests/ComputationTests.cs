@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
 
@@ -104,6 +106,12 @@ namespace RALDARA.Tests
             Assert.Equal(6.25f, ds.getMaximum(0));
             Assert.Equal(-4.5f, ds.getGlobalMinimum(new[] { 0, 1 }));
             Assert.Throws<ArgumentException>(() => ds.create2dProjDataDomain(0, 2));
+
+            //Punkt als Dezimaltrenner, auch wo die Kultur ein Komma nimmt:
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(new float[] { 0.5f, 1.25f }, read("id,x,y\nr1,0.5,1.25\n").create2dProjDataDomain(0, 1)); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]

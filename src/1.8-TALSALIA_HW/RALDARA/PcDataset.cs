@@ -92,7 +92,7 @@ namespace RALDARA
                     {
                         try
                         {
-                            v = Double.Parse(nums[i].Trim('\"'));
+                            v = Double.Parse(nums[i].Trim('\"'), System.Globalization.CultureInfo.InvariantCulture);
                             m_rmdat.Last()[i - 1] = v;
                         }
                         catch (FormatException e)

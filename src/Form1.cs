@@ -9,8 +9,8 @@ namespace RALDARA
 {
     public partial class Form1 : Form
     {
-        private PcCvsDataset mCvsDataset = null;
-        private readonly object mCvsDatasetLock = new object();
+        private PcCsvDataset mCsvDataset = null;
+        private readonly object mCsvDatasetLock = new object();
         private int[] mLastdimsel = null;
         private bool mUseLocalTrans = false;
         private const float COLORMAPPING_LINE_SCALE = 0.01f;
@@ -232,9 +232,9 @@ namespace RALDARA
 
         private void render()
         {
-            lock (mCvsDatasetLock)
+            lock (mCsvDatasetLock)
             {
-                if (mCvsDataset != null)
+                if (mCsvDataset != null)
                 {
                     //Buffer hochladen:
                     updatePcVbos();
@@ -256,8 +256,8 @@ namespace RALDARA
                     }
 
                     renderAxis();
-                }//if(mCvsDataset != null)
-            }//lock(mCvsDatasetLock)
+                }//if(mCsvDataset != null)
+            }//lock(mCsvDatasetLock)
         }//render()
 
         private void renderAxis()
@@ -299,8 +299,8 @@ namespace RALDARA
             mBasicPcPlotProg.bind();
 
             //Min/Max bestimmen:
-            float minY = mCvsDataset.getGlobalMinimum(mLastdimsel);
-            float maxY = mCvsDataset.getGlobalMaximum(mLastdimsel);
+            float minY = mCsvDataset.getGlobalMinimum(mLastdimsel);
+            float maxY = mCsvDataset.getGlobalMaximum(mLastdimsel);
 
             //bestimme Transformationsparameter-Uniformlocations:
             int y0MinLocation = mBasicPcPlotProg.GetUniformLocation("y0Min");
@@ -326,10 +326,10 @@ namespace RALDARA
                 GL.Uniform1(currAxisIndexLocation, index);
                 if (mUseLocalTrans)
                 {
-                    GL.Uniform1(y0MinLocation, mCvsDataset.getMinimum(mLastdimsel[index]));
-                    GL.Uniform1(y0MaxLocation, mCvsDataset.getMaximum(mLastdimsel[index]));
-                    GL.Uniform1(y1MinLocation, mCvsDataset.getMinimum(mLastdimsel[index + 1]));
-                    GL.Uniform1(y1MaxLocation, mCvsDataset.getMaximum(mLastdimsel[index + 1]));
+                    GL.Uniform1(y0MinLocation, mCsvDataset.getMinimum(mLastdimsel[index]));
+                    GL.Uniform1(y0MaxLocation, mCsvDataset.getMaximum(mLastdimsel[index]));
+                    GL.Uniform1(y1MinLocation, mCsvDataset.getMinimum(mLastdimsel[index + 1]));
+                    GL.Uniform1(y1MaxLocation, mCsvDataset.getMaximum(mLastdimsel[index + 1]));
                 }
                 pdata.activate();
                 pdata.draw(0);
@@ -423,8 +423,8 @@ namespace RALDARA
             int maxUniLoc2 = mDensityTextureProg.GetUniformLocation("maximum1");
 
             //Uniforms mit globalen min/max setzen:
-            float minY = mCvsDataset.getGlobalMinimum(mLastdimsel);
-            float maxY = mCvsDataset.getGlobalMaximum(mLastdimsel);
+            float minY = mCsvDataset.getGlobalMinimum(mLastdimsel);
+            float maxY = mCsvDataset.getGlobalMaximum(mLastdimsel);
             GL.Uniform1(minUniLoc1, minY);
             GL.Uniform1(maxUniLoc1, maxY);
             GL.Uniform1(minUniLoc2, minY);
@@ -438,10 +438,10 @@ namespace RALDARA
                 PrimitiveData vbo = mDensityTextureVbos.ElementAt(i);
                 if (mUseLocalTrans)
                 {
-                    GL.Uniform1(minUniLoc1, mCvsDataset.getMinimum(mLastdimsel[i]));
-                    GL.Uniform1(maxUniLoc1, mCvsDataset.getMaximum(mLastdimsel[i]));
-                    GL.Uniform1(minUniLoc2, mCvsDataset.getMinimum(mLastdimsel[i + 1]));
-                    GL.Uniform1(maxUniLoc2, mCvsDataset.getMaximum(mLastdimsel[i + 1]));
+                    GL.Uniform1(minUniLoc1, mCsvDataset.getMinimum(mLastdimsel[i]));
+                    GL.Uniform1(maxUniLoc1, mCsvDataset.getMaximum(mLastdimsel[i]));
+                    GL.Uniform1(minUniLoc2, mCsvDataset.getMinimum(mLastdimsel[i + 1]));
+                    GL.Uniform1(maxUniLoc2, mCsvDataset.getMaximum(mLastdimsel[i + 1]));
                 }
 
                 //fbo binden + condition buckets
@@ -541,7 +541,7 @@ namespace RALDARA
                 mBasicPcVbos = new System.Collections.Generic.List<PrimitiveData>();
                 for (int i=0; i < currentAxisSelection.Length - 1; i++)
                 {
-                    float[] vboData = mCvsDataset.create2dProjDataDomain(currentAxisSelection[i], currentAxisSelection[i + 1]);
+                    float[] vboData = mCsvDataset.create2dProjDataDomain(currentAxisSelection[i], currentAxisSelection[i + 1]);
                     mBasicPcVbos.Add(new PrimitiveData(vboData, mBasicPcInfo));
                 }//for i
 
@@ -650,12 +650,12 @@ namespace RALDARA
             if (String.IsNullOrEmpty(ofd.FileName)) return;
 
             //Auf Datensatz Lock aufmachen, dann laden:
-            lock (mCvsDatasetLock)
+            lock (mCsvDatasetLock)
             {
-                mCvsDataset = new PcCvsDataset(ofd.FileName);
+                mCsvDataset = new PcCsvDataset(ofd.FileName);
 
                 //Dims in Steering-UControl hochladen:
-                ucSteering1.setDimensions(mCvsDataset);
+                ucSteering1.setDimensions(mCsvDataset);
 
                 //alten order-selection-reset:
                 mLastdimsel = null;
@@ -706,9 +706,9 @@ namespace RALDARA
         private void updateScaleLabels()
         {
             //PcDataset auf jeden Fall sperren:
-            lock (mCvsDatasetLock)
+            lock (mCsvDatasetLock)
             {
-                if (mCvsDataset == null) return;
+                if (mCsvDataset == null) return;
 
                 //ObereKoordinaten des GLControls bestimmen:
                 int glControlX = glControl1.Location.X;
@@ -743,7 +743,7 @@ namespace RALDARA
                     Label upperLabel = new Label();
                     upperLabel.Width = labelWidth;
                     upperLabel.Height = labelHeight;
-                    upperLabel.Text = mCvsDataset.getMaximum(mLastdimsel[i]).ToString("0.00");
+                    upperLabel.Text = mCsvDataset.getMaximum(mLastdimsel[i]).ToString("0.00");
                     upperLabel.TextAlign = ContentAlignment.BottomCenter;
                     upperLabel.Location = new System.Drawing.Point(glControlX - labelWidth / 2 + glControlWidth * i / (mLastdimsel.Length - 1), glControlY - upperLabel.Height);
                     mLabelsUpper.Add(upperLabel);
@@ -753,13 +753,13 @@ namespace RALDARA
                     Label lowerLabel = new Label();
                     lowerLabel.Width = labelWidth;
                     lowerLabel.Height = labelHeight;
-                    lowerLabel.Text = mCvsDataset.getMinimum(mLastdimsel[i]).ToString("0.00");
+                    lowerLabel.Text = mCsvDataset.getMinimum(mLastdimsel[i]).ToString("0.00");
                     lowerLabel.TextAlign = ContentAlignment.TopCenter;
                     lowerLabel.Location = new System.Drawing.Point(glControlX - labelWidth / 2 + glControlWidth * i / (mLastdimsel.Length - 1), glControlY + glControlHeight);
                     mLabelsLower.Add(lowerLabel);
                     this.Controls.Add(lowerLabel);
                 }//for i in lastdimsel
-            }//lock(mCvsDatasetLock)
+            }//lock(mCsvDatasetLock)
         }//updateScaleLabels()
     }
 }

@@ -7,7 +7,7 @@ using OpenTK.Graphics.OpenGL;
 
 namespace RALDARA
 {
-    public class PcCvsDataset : IPcDataset
+    public class PcCsvDataset : IPcDataset
     {
         #region / * - ~ P U B L I C ~ - * /
         #region / * ~ constructor/destructor ~ * /
@@ -20,7 +20,7 @@ namespace RALDARA
         /// <exception cref="ArgumentException">Fehler im Dateiformat</exception>
         /// <exception cref="FileNotFoundException">Dateiname nicht gefunden</exception>
         /// <exception cref="IOException">Fehler beim Dateilesen</exception>
-        public PcCvsDataset(String filename)
+        public PcCsvDataset(String filename)
         {
             double v;
             StreamReader isr = null;
@@ -122,7 +122,7 @@ namespace RALDARA
                 m_pcache[k] = new float[m_ncols][];
             }
 
-        } // PcCvsDataset(String filename)
+        } // PcCsvDataset(String filename)
 
 
         #endregion
@@ -319,7 +319,7 @@ namespace RALDARA
 
         #endregion
 
-    } // PcCvsDataset
+    } // PcCsvDataset
 
 
     interface IPcDataset

@@ -63,7 +63,7 @@ namespace RALDARA
         /// <summary>
         /// listet die Dimensionen des Datensatzes, alle ausgewählt, in Dateireihenfolge
         /// </summary>
-        public void setDimensions(PcCvsDataset _dataset)
+        public void setDimensions(PcCsvDataset _dataset)
         {
             clbDimensions.Items.Clear();
             mDimIndices.Clear();

@@ -88,18 +88,18 @@ namespace RALDARA.Tests
             }
         }
 
-        private static PcCvsDataset read(string _content)
+        private static PcCsvDataset read(string _content)
         {
             string path = Path.GetTempFileName();
             File.WriteAllText(path, _content);
-            try { return new PcCvsDataset(path); }
+            try { return new PcCsvDataset(path); }
             finally { File.Delete(path); }
         }
 
         [Fact]
         public void datasetReadsTabSeparatedFileAndSkipsRowTitles()
         {
-            PcCvsDataset ds = read("id\t\"x\"\t\"y\"\nr1\t2\t-4\nr2\t\"6\"\t4\n");
+            PcCsvDataset ds = read("id\t\"x\"\t\"y\"\nr1\t2\t-4\nr2\t\"6\"\t4\n");
             Assert.Equal(new[] { "x", "y" }, ds.getDimensionTitles());
             Assert.Equal(new float[] { 2, -4, 6, 4 }, ds.create2dProjDataDomain(0, 1));
             //Bereich um ein Sechzehntel erweitert:

@@ -138,7 +138,7 @@ namespace RALDARA
         private System.Collections.Generic.List<PrimitiveData> mDensityTextureVbos;
         private int mDensityTexSampleCount;
         private PrimitiveDataInfo mContinuousPcPlotInfo;
-        private PrimitiveData mContinuousPcPlotGoemetryInvokeVbo;
+        private PrimitiveData mContinuousPcPlotGeometryInvokeVbo;
         private GLTextureRgba2D mContinuousPcPlotTexture;
         private GLFbo2D mContinuousPcPlotFbo;
         private GLProgram mContinuousPcPlotProg;

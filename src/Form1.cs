@@ -101,7 +101,7 @@ namespace RALDARA
             mDensityTexSampleCount = 128;
             mContinuousPcPlotInfo = new PrimitiveDataInfo(BeginMode.Points);
             mContinuousPcPlotInfo.appendAttribute("inPosition", 1);
-            mContinuousPcPlotGoemetryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
+            mContinuousPcPlotGeometryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
             mContinuousPcPlotTexture = new GLTextureRgba2D("densityPcPlot", 1, 1, TextureUnit.Texture0);
             mContinuousPcPlotFbo = new GLFbo2D(mContinuousPcPlotTexture);
             mContinuousPcPlotFbo.resize((uint)glControl1.Width, (uint)glControl1.Height);
@@ -173,8 +173,8 @@ namespace RALDARA
             mUseBilinearSigma = e.getUseBilinear();
 
             //Geometrie-Buffer für Pc-Plot-Shader anpassen:
-            if (mContinuousPcPlotGoemetryInvokeVbo != null) mContinuousPcPlotGoemetryInvokeVbo.delete();
-            mContinuousPcPlotGoemetryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
+            if (mContinuousPcPlotGeometryInvokeVbo != null) mContinuousPcPlotGeometryInvokeVbo.delete();
+            mContinuousPcPlotGeometryInvokeVbo = new PrimitiveData(new float[mDensityTexSampleCount * mDensityTexSampleCount], mContinuousPcPlotInfo);
 
             //texturen neu anlegen, falls Parallelenstrahlen geladen:
             if (mLastdimsel != null)
@@ -276,16 +276,16 @@ namespace RALDARA
 
             //schwarzen Kontur-Plot zeichnen:
             GL.Uniform4(colorLocation, 0.0f, 0.0f, 0.0f, 1.0f);
-            mContinuousPcPlotGoemetryInvokeVbo.activate();
-            mContinuousPcPlotGoemetryInvokeVbo.draw(0, mLastdimsel.Length);
-            mContinuousPcPlotGoemetryInvokeVbo.disable();
+            mContinuousPcPlotGeometryInvokeVbo.activate();
+            mContinuousPcPlotGeometryInvokeVbo.draw(0, mLastdimsel.Length);
+            mContinuousPcPlotGeometryInvokeVbo.disable();
 
             //weißen Mittel-Plot zeichnen:
             GL.LineWidth(2.0f);
             GL.Uniform4(colorLocation, 1.0f, 1.0f, 1.0f, 1.0f);
-            mContinuousPcPlotGoemetryInvokeVbo.activate();
-            mContinuousPcPlotGoemetryInvokeVbo.draw(0, mLastdimsel.Length);
-            mContinuousPcPlotGoemetryInvokeVbo.disable();
+            mContinuousPcPlotGeometryInvokeVbo.activate();
+            mContinuousPcPlotGeometryInvokeVbo.draw(0, mLastdimsel.Length);
+            mContinuousPcPlotGeometryInvokeVbo.disable();
 
             mAxisProg.unbind();
 
@@ -498,9 +498,9 @@ namespace RALDARA
                 GL.Uniform1(currAxisIndexLocation, index);
 
                 //Zeichne Geometrie:
-                mContinuousPcPlotGoemetryInvokeVbo.activate();
-                mContinuousPcPlotGoemetryInvokeVbo.draw(0);
-                mContinuousPcPlotGoemetryInvokeVbo.disable();
+                mContinuousPcPlotGeometryInvokeVbo.activate();
+                mContinuousPcPlotGeometryInvokeVbo.draw(0);
+                mContinuousPcPlotGeometryInvokeVbo.disable();
 
                 //Textur-Fbo-Unbinden / Nächste Textur zuweisen
                 tex.unbind();

@@ -146,7 +146,7 @@ namespace RALDARA
         private void ucSteering1_ColormapChanged(object sender, ucSteering.ColormapEventargs e)
         {
             //Neue Colormap Bestimmen:
-            switch (e.getRenderMode())
+            switch (e.getColormap())
             {
                 case ucSteering.ColormapEnum.Gray:
                     mActiveColormap = mGreyTexture;

@@ -20,7 +20,7 @@ namespace RALDARA
         {
             private ColormapEnum mColormap;
             public ColormapEventargs(ColormapEnum _colormap) { mColormap = _colormap; }
-            public ColormapEnum getRenderMode() { return mColormap; }
+            public ColormapEnum getColormap() { return mColormap; }
         }
 
         public class ContinuousParsEventargs : EventArgs

@@ -82,12 +82,12 @@ namespace RALDARA
             mAutoResizeFbos.Add(mDensityPcPlotFbo);
 
             //Colormap-Darstellung:
-            ColormapGray grey = new ColormapGray(100);
+            ColormapGray grey = new ColormapGray((int)COLORMAP_RESOLUTION);
             mGreyTexture = new GLTextureRgba1D("greyColormap", COLORMAP_RESOLUTION, TextureUnit.Texture1, false, false, true, grey.getRgbaMap());
-            ColormapHeat heat = new ColormapHeat(100);
+            ColormapHeat heat = new ColormapHeat((int)COLORMAP_RESOLUTION);
             mHeatTexture = new GLTextureRgba1D("heatColormap", COLORMAP_RESOLUTION, TextureUnit.Texture1, false, false, true, heat.getRgbaMap());
-            ColormapHsv rainbow = new ColormapHsv(100);
-            mRainbowTexture = new GLTextureRgba1D("heatColormap", COLORMAP_RESOLUTION, TextureUnit.Texture1, false, false, true, rainbow.getRgbaMap());
+            ColormapHsv rainbow = new ColormapHsv((int)COLORMAP_RESOLUTION);
+            mRainbowTexture = new GLTextureRgba1D("rainbowColormap", COLORMAP_RESOLUTION, TextureUnit.Texture1, false, false, true, rainbow.getRgbaMap());
             mColorMappingProg = GLProgram.buildProgram("shaders\\screenQuad.vert", null, "shaders\\colorMapping.frag", mScreenQuadUvInfo.getNames());
             
             /* Kontinuierliche Darstellung: */

@@ -20,7 +20,7 @@ namespace RALDARA
             for (int i = 0; i < m_steps; ++i)
             {
                 int _i = 4 * i;
-                float f = (float)((double)i / (double)(m_steps - 1));
+                float f = (float)((double)i / (m_steps - 1));
                 m_map[_i] = f;
                 m_map[_i + 1] = f;
                 m_map[_i + 2] = f;

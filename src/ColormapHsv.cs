@@ -21,7 +21,7 @@ namespace RALDARA
             {
                 int _i = 4 * i;
                 // Farbton von 240° (blau) bis 0° (rot), Sättigung und Wert voll
-                double h = 4.0 * (1.0 - (double)i / (double)(m_steps - 1));
+                double h = 4.0 * (1.0 - (double)i / (m_steps - 1));
                 m_map[_i] = hueChannel(h, 5.0);
                 m_map[_i + 1] = hueChannel(h, 3.0);
                 m_map[_i + 2] = hueChannel(h, 1.0);

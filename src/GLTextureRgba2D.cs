@@ -54,7 +54,7 @@ namespace RALDARA
       if(mData != null)
         GL.TexImage2D(mTarget, 0, mInternalFormat, (Int32)mWidth, (Int32)mHeight, 0, mFormat, mType, mData);
       else
-        GL.TexImage2D(mTarget, _level, mInternalFormat, (Int32)w, (Int32)h, 0, mFormat, mType, mData);         
+        GL.TexImage2D(mTarget, _level, mInternalFormat, w, h, 0, mFormat, mType, mData);         
 
       // generate mipmap
       if(mIsMipmapped)

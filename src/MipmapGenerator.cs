@@ -197,13 +197,13 @@ namespace RALDARA
         // set uniforms
         // read texture and mipmap level
         int locReadTex = mProgram.GetUniformLocation("readTex");
-        GL.Uniform1(locReadTex, (int)read_tex.getTextureUnit() - (int)OpenTK.Graphics.OpenGL.TextureUnit.Texture0);
+        GL.Uniform1(locReadTex, read_tex.getTextureUnit() - TextureUnit.Texture0);
         int locReadLevel = mProgram.GetUniformLocation("readLevel");
         GL.Uniform1(locReadLevel, (float)level);
         // half texel size
         int w = (int)(write_fbo.getColorAttachment().getWidth() / Math.Pow(2, ix));
         int h = (int)(write_fbo.getColorAttachment().getHeight() / Math.Pow(2, ix));
-        float halfTexelSize = 0.25f / (float)w;
+        float halfTexelSize = 0.25f / w;
         int locHTexelSize = mProgram.GetUniformLocation("halfTexelSize");
         GL.Uniform1(locHTexelSize, halfTexelSize);
 

@@ -444,7 +444,7 @@ namespace RALDARA
                     GL.Uniform1(maxUniLoc2, mCsvDataset.getMaximum(mLastdimsel[i + 1]));
                 }
 
-                //fbo binden + condition buckets
+                //fbo binden + leeren
                 fbo.bindClear();
 
                 //VBO Daten auf Textur rendern und direkt lesen lassen als Textur:
@@ -471,7 +471,7 @@ namespace RALDARA
             //Shader zum pCP-Zeichnen einschalten:
             mContinuousPcPlotProg.bind();
 
-            //Uniforms für Möbius-Strip-Zahl und -Sample-Resolution übergeben:
+            //Uniforms für Sample-Zahl und Achsen-Zahl übergeben:
             int sampleCountLocation = mContinuousPcPlotProg.GetUniformLocation("sampleCount");
             GL.Uniform1(sampleCountLocation, mDensityTexSampleCount);
             int axisCountLocation = mContinuousPcPlotProg.GetUniformLocation("axisCount");

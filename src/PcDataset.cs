@@ -87,7 +87,7 @@ namespace RALDARA
                     if (nums.Length != m_ncols + 1)
                         throw new IOException("Zeilenlaenge nicht konstant");
                     m_rmdat.Add(new double[m_ncols]);
-                    //i = 0 springt nach Titelspalte, eine aufwaertszaehlen bedeutet stattdessen erst was einspeichern, dannach etwas aufrufen
+                    //i = 0 ist die Titelspalte: erst ab i = 1 einspeichern
                     for (int i = 1; i < nums.Length; ++i)
                     {
                         try
@@ -222,7 +222,7 @@ namespace RALDARA
             return dd;
         } // create2dProjDataDomain
 
-        #region Consultant Pattern contrast (get)
+        #region Getter (get)
 
         public int getDimensions()
         {

@@ -112,7 +112,7 @@ namespace RALDARA
             // Einmal zentral skalieren.
 
 
-            transformYTo01();
+            calcExtrema();
 
             // instanziiere den Cache für die diskreten Koordinaten 2d-Datensätze 
             m_pcache = new float[m_ncols][][];
@@ -127,7 +127,7 @@ namespace RALDARA
 
         #endregion
         #region / * ~ Methods ~ * /
-        private void transformYTo01()
+        private void calcExtrema()
         {
             m_ymaxima = new double[m_ncols];
             m_yminima = new double[m_ncols];
@@ -154,7 +154,7 @@ namespace RALDARA
                 m_yglobalminimum = System.Math.Min(m_yglobalminimum, m_yminima[th_col]);
 
             }
-        } // transformYTo01
+        } // calcExtrema
 
 
         [Obsolete("sollte keinen Grund geben nicht create2dProjDataDomain einzusetzen")]

@@ -715,7 +715,6 @@ namespace RALDARA
                 int glControlY = glControl1.Location.Y;
                 int glControlWidth = glControl1.Width;
                 int glControlHeight = glControl1.Height;
-                int labelDistance = 0;
                 int labelWidth = 70;
                 int labelHeight = 20;
 

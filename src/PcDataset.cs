@@ -24,7 +24,7 @@ namespace RALDARA
         {
             double v;
             StreamReader isr = null;
-            String line, token;
+            String line;
             int sep_ind, tentative_ind;
             char sep_char;
             String[] splits, nums;
